@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so it holds no state or behaviour of its own.
+/// </summary>
+public class HouseInterior : MonoBehaviour
+{
+}

@@ -1,0 +1,47 @@
+using EasyRoads3Dv3;
+using UnityEngine;
+
+/// <summary>
+/// Each child of this object is one road, and its own children are marker points in order. Child i
+/// drives modularRoad[i], so the array must be at least as long as the child count.
+/// </summary>
+public class PointsIntoRoad : MonoBehaviour
+{
+	public Transform roadTarget;
+
+	public ERModularRoad[] modularRoad;
+
+	private void Start()
+	{
+		for (int i = 0; i < base.transform.childCount; i++)
+		{
+			ERModularRoad eRModularRoad = modularRoad[i];
+			for (int num = eRModularRoad.road.GetMarkerCount() - 1; num >= 0; num--)
+			{
+				// Keeps the first two markers, which a road needs at minimum, and deletes the rest
+				// so the points rebuild it.
+				if (num > 1)
+				{
+					eRModularRoad.road.DeleteMarker(num);
+				}
+			}
+			for (int j = 0; j < base.transform.GetChild(i).childCount; j++)
+			{
+				if (j == 0 || j == 1)
+				{
+					eRModularRoad.road.SetMarkerPosition(j, base.transform.GetChild(i).GetChild(j).transform.position);
+				}
+				else
+				{
+					eRModularRoad.road.AddMarker(base.transform.GetChild(i).GetChild(j).transform.position);
+				}
+			}
+			// A second pass sets every marker again so that added markers end exactly on their
+			// points.
+			for (int k = 0; k < base.transform.GetChild(i).childCount; k++)
+			{
+				eRModularRoad.road.SetMarkerPosition(k, base.transform.GetChild(i).GetChild(k).transform.position);
+			}
+		}
+	}
+}
