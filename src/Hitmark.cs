@@ -171,12 +171,12 @@ public class Hitmark : MonoBehaviour
     async void addDps(float damage)
     {
         dps += damage;
-        Player.localPlayer.stats.SetDps(dps += damage);
+        Player.localPlayer.stats.SetDps(dps);
 
         await System.Threading.Tasks.Task.Delay(1000);
 
         dps -= damage;
-        Player.localPlayer.stats.SetDps(dps -= damage);
+        Player.localPlayer.stats.SetDps(dps);
     }
 
     internal float GetDps()

@@ -1,0 +1,7 @@
+namespace Landfall.Network
+{
+	public static class ClientGameHandler
+	{
+		public static GameState CurrentGameState;
+	}
+}

@@ -1,0 +1,8 @@
+namespace Landfall.Network
+{
+	public enum GameMode
+	{
+		BattleRoyale,
+		Deception
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+
+[Serializable]
+public class Gear
+{
+	public enum GearType
+	{
+		ARMOR,
+		HELMET
+	}
+
+	public GearType gearType;
+}

@@ -1,0 +1,4 @@
+public class GearPickup : Pickup
+{
+	public Gear gear = new Gear();
+}

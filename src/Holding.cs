@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Holding : MonoBehaviour
+{
+	public bool isGMode;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Sitting : MonoBehaviour
+{
+	public Transform seat;
+
+	public void GetOut()
+	{
+		seat = null;
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+
+public class TimeHandler : MonoBehaviour
+{
+	[Serializable]
+	public class TimeTransition
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UILockedOutScreen : MonoBehaviour
+{
+	public enum LockedDoorMode
+	{
+		Death
+	}
+
+	public LockedDoorMode mode;
+}
