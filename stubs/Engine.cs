@@ -19,9 +19,12 @@ namespace UnityEngine
 		/// Ends the running frame (LateUpdate, end-of-frame waits) and runs the next one: Awake for
 		/// every script not yet awake before any Start, Start, FixedUpdate and the rigidbodies'
 		/// step at fixedDeltaTime, Update, then coroutines and awaited continuations. What the host
-		/// does between two Steps so happens inside a frame, as the engine's own events do.
+		/// does between two Steps so happens inside a frame, as the engine's own events do. The loop's
+		/// context stays the thread's, as on the engine's main thread, unless the host has its own
+		/// (a test runner's), which is put back after the Step.
 		public static void Step(float deltaTime = 0.02f)
 		{
+			SynchronizationContext host = SynchronizationContext.Current;
 			SynchronizationContext.SetSynchronizationContext(context);
 			Send("LateUpdate");
 			Resume(c => c.Waiting is WaitForEndOfFrame);
@@ -51,6 +54,8 @@ namespace UnityEngine
 			Send("Update");
 			Resume(c => c.frame < frame && (c.Waiting == null || c.Waiting is WaitForSeconds && Time.time + 1e-4f >= c.resumeAt));
 			context.Run();
+			if (host != null && host is not LoopContext)
+				SynchronizationContext.SetSynchronizationContext(host);
 		}
 
 		/// Steps frames for that many seconds of game time.
