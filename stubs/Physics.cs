@@ -49,7 +49,6 @@ namespace UnityEngine
 	{
 		public Transform transform;
 		public float distance;
-		public Vector3 point;
 	}
 
 	/// A box of the given size around the object's position plus center, along the world axes.
@@ -89,7 +88,7 @@ namespace UnityEngine
 			{
 				float d = box.enabled ? box.Intersect(ray) : -1;
 				if (d >= 0 && d <= maxDistance && (hitInfo.transform is null || d < hitInfo.distance))
-					hitInfo = new RaycastHit { transform = box.transform, distance = d, point = ray.origin + ray.direction * d };
+					hitInfo = new RaycastHit { transform = box.transform, distance = d };
 			}
 			return hitInfo.transform is not null;
 		}

@@ -75,7 +75,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value)
 		{
 			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
-				Engine.Call(b, methodName, value);
+				Engine.Call(b, methodName, new[] { value });
 		}
 
 		internal IEnumerable<T> InChildren<T>(bool includeInactive)
