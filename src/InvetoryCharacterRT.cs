@@ -5,6 +5,7 @@ public class InvetoryCharacterRT : MonoBehaviour
 {
 
     RawImage rawImage;
+    RenderTexture rt;
     void Start()
     {
         rawImage = GetComponent<RawImage>();
@@ -13,11 +14,16 @@ public class InvetoryCharacterRT : MonoBehaviour
         // The size is pixel-adjusted so the texture matches on-screen pixels. The 24-bit depth
         // buffer is there for the 3D character render.
         Rect r = RectTransformUtility.PixelAdjustRect(GetComponent<RectTransform>(), GetComponentInParent<Canvas>());
-        RenderTexture rt = new RenderTexture((int)r.width, (int)r.height, 24);
+        rt = new RenderTexture((int)r.width, (int)r.height, 24);
         Debug.Log(r.width);
         Debug.Log(r.height);
         c.targetTexture = rt;
          
         rawImage.texture = rt;
+    }
+
+    void OnDestroy()
+    {
+        Destroy(rt);
     }
 }

@@ -31,6 +31,7 @@ public class JumpPlatform : MonoBehaviour
         p.GetComponent<PlayerKnockback>().AddForceOverTime(Vector3.up * forceOverTime);
 
         // Screen shake runs only if an AddScreenShake component is present.
-        sc?.DoShake();
+        if (sc)
+            sc.DoShake();
     }
 }

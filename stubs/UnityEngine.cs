@@ -33,6 +33,8 @@ namespace UnityEngine
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
 			}
+			else if (o is not null)
+				o.destroyed = true;
 		}
 	}
 
@@ -344,7 +346,7 @@ namespace UnityEngine
 		public float scaleFactor = 1;
 	}
 
-	public class Texture { }
+	public class Texture : Object { }
 
 	public class RenderTexture : Texture
 	{
