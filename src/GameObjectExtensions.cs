@@ -8,6 +8,6 @@ public static class GameObjectExtensions
 	public static T FetchComponent<T>(this GameObject gameObject) where T : Component, new()
 	{
 		T component = gameObject.GetComponent<T>();
-		return (bool)component ? component : gameObject.AddComponent<T>();
+		return component ? component : gameObject.AddComponent<T>();
 	}
 }

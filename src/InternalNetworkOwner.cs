@@ -9,6 +9,6 @@ public class InternalNetworkOwner : MonoBehaviour
 
 	public bool IsMine()
 	{
-		return (bool)Player.localPlayer && Player.localPlayer.GetComponent<InternalNetworkOwner>().OwnerID == OwnerID;
+		return Player.localPlayer && Player.localPlayer.GetComponent<InternalNetworkOwner>().OwnerID == OwnerID;
 	}
 }

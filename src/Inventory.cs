@@ -15,7 +15,7 @@ public class Inventory : MonoBehaviour
 	public GameObject GetEquipmentPickup(Pickup.EquipSlots slot)
 	{
 		Pickup pickup = GetEquipmentInSlot(slot);
-		return (bool)pickup ? pickup.gameObject : null;
+		return pickup ? pickup.gameObject : null;
 	}
 
 	/// <summary>

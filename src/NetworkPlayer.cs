@@ -38,7 +38,7 @@ namespace Landfall.Network
 			foreach (NetworkPlayer p in players)
 			{
 				PlayerDeath death = p.GetComponent<PlayerDeath>();
-				if (p != this && (bool)p && p.team == team && !p.diedLocal && !death.dead && !death.isDown)
+				if (p != this && p && p.team == team && !p.diedLocal && !death.dead && !death.isDown)
 				{
 					count++;
 				}

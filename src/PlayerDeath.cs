@@ -98,7 +98,7 @@ public class PlayerDeath : MonoBehaviour
 	{
 		m_IsNetworkMatch = Landfall.Network.PhotonServerConnector.IsNetworkMatch;
 		Player2dSFX componentInChildren = GetComponentInChildren<Player2dSFX>();
-		if ((bool)componentInChildren)
+		if (componentInChildren)
 		{
 			// Life steal hooks into this player's own hitmarks, so it heals from damage the player
 			// deals.
@@ -111,7 +111,7 @@ public class PlayerDeath : MonoBehaviour
 		hip = GetComponentInChildren<Hip>().transform;
 		hasControll = GetComponent<HasControl>();
 		holding = GetComponent<Holding>();
-		shake = base.transform.root.GetComponentInChildren<WobbleShake>();
+		shake = transform.root.GetComponentInChildren<WobbleShake>();
 		player = GetComponent<Player>();
 		SFX = GetComponentInChildren<Player2dSFX>();
 		eyes = GetComponentInChildren<Eyes>(includeInactive: true);
@@ -151,7 +151,7 @@ public class PlayerDeath : MonoBehaviour
 		}
 		else
 		{
-			if (healingPart != null && (bool)hasControll && hasControll.hasControl)
+			if (healingPart != null && hasControll && hasControll.hasControl)
 			{
 				healingPart.Emit((int)healing * 2);
 			}
@@ -192,13 +192,13 @@ public class PlayerDeath : MonoBehaviour
 			if (health <= 0f && !m_IsNetworkMatch)
 			{
 				Kill(networkForce: true);
-				if ((bool)m_netPlayer)
+				if (m_netPlayer)
 				{
 					m_netPlayer.DieLocal();
 				}
 			}
 		}
-		if ((bool)player && player == Player.localPlayer && !isDown && player.stats.regenerationAdd != 0f)
+		if (player && player == Player.localPlayer && !isDown && player.stats.regenerationAdd != 0f)
 		{
 			regCounter += Time.deltaTime;
 			// Regeneration ticks once per second. A negative rate deals non-lethal self-damage
@@ -272,18 +272,18 @@ public class PlayerDeath : MonoBehaviour
 		if (hasControll.hasControl)
 		{
 			// Downed self-damage on the local player is dropped before it can change health.
-			if (isDown & dealSelfDamage)
+			if (isDown && dealSelfDamage)
 			{
 				Debug.LogError("Local player should have killed himself now accidently when downed! Did it work?");
 				return;
 			}
-			if ((bool)shake && giveDMGFeedback)
+			if (shake && giveDMGFeedback)
 			{
 				shake.AddShakeWorld(damage * 0.2f, 0.7f, Vector3.zero);
 			}
-			if (downDamage && (bool)hasControll && hasControll.hasControl)
+			if (downDamage && hasControll && hasControll.hasControl)
 			{
-				if ((bool)m_downedEffect)
+				if (m_downedEffect)
 				{
 					m_downedEffect.Pulse();
 				}
@@ -299,7 +299,7 @@ public class PlayerDeath : MonoBehaviour
 				{
 					damageEffects.TakeDamage(damage, false);
 				}
-				if ((bool)SFX && giveDMGFeedback)
+				if (SFX && giveDMGFeedback)
 				{
 					SFX.TakeDamage();
 				}
@@ -337,7 +337,7 @@ public class PlayerDeath : MonoBehaviour
 		}
 		if (health <= 0f)
 		{
-			if ((bool)SFX && giveDMGFeedback)
+			if (SFX && giveDMGFeedback)
 			{
 				SFX.PlayHeartBeat();
 			}
@@ -385,12 +385,12 @@ public class PlayerDeath : MonoBehaviour
 		{
 			player.m_weaponHandler.CurrentWeapon = player.m_weaponHandler.CurrentWeapon;
 			Pickup equipmentInSlot = player.m_inventory.GetEquipmentInSlot(Pickup.EquipSlots.ArmorSlot);
-			if ((bool)equipmentInSlot)
+			if (equipmentInSlot)
 			{
 				player.m_characterGearHandler.AttachGear(equipmentInSlot.GetComponent<GearPickup>().gear);
 			}
 			Pickup equipmentInSlot2 = player.m_inventory.GetEquipmentInSlot(Pickup.EquipSlots.HeadSlot);
-			if ((bool)equipmentInSlot2)
+			if (equipmentInSlot2)
 			{
 				player.m_characterGearHandler.AttachGear(equipmentInSlot2.GetComponent<GearPickup>().gear);
 			}
@@ -421,19 +421,19 @@ public class PlayerDeath : MonoBehaviour
 			DieActionWithPlayer(player);
 		}
 		GameObject equipmentPickup = player.m_inventory.GetEquipmentPickup(Pickup.EquipSlots.WeaponSlot01);
-		if ((bool)equipmentPickup)
+		if (equipmentPickup)
 		{
-			UnityEngine.Object.Destroy(equipmentPickup);
+			Destroy(equipmentPickup);
 		}
 		equipmentPickup = player.m_inventory.GetEquipmentPickup(Pickup.EquipSlots.WeaponSlot02);
-		if ((bool)equipmentPickup)
+		if (equipmentPickup)
 		{
-			UnityEngine.Object.Destroy(equipmentPickup);
+			Destroy(equipmentPickup);
 		}
 		equipmentPickup = player.m_inventory.GetEquipmentPickup(Pickup.EquipSlots.WeaponSlot03);
-		if ((bool)equipmentPickup)
+		if (equipmentPickup)
 		{
-			UnityEngine.Object.Destroy(equipmentPickup);
+			Destroy(equipmentPickup);
 		}
 		health = 0f;
 		player.m_characterGearHandler.RemoveGear(Gear.GearType.ARMOR);
@@ -441,7 +441,7 @@ public class PlayerDeath : MonoBehaviour
 		if (player == Player.localPlayer)
 		{
 			damageEffects.TakeDamage(Vector3.up * 50f, true);
-			if ((bool)SFX)
+			if (SFX)
 			{
 				SFX.TakeDamage();
 				SFX.Die();
@@ -450,7 +450,7 @@ public class PlayerDeath : MonoBehaviour
 		}
 		dead = true;
 		ragdoll.notRagdollMultiplier = 0f;
-		base.gameObject.FetchComponent<RemoveAfterSeconds>().seconds = 10f;
+		gameObject.FetchComponent<RemoveAfterSeconds>().seconds = 10f;
 		sitting.GetOut();
 	}
 
@@ -462,7 +462,7 @@ public class PlayerDeath : MonoBehaviour
 		{
 			m_iDiedThisFrame = true;
 			StartCoroutine(DontDieWhenDeadBecauseHealthShit());
-			if ((bool)player && (bool)player.m_holding)
+			if (player && player.m_holding)
 			{
 				player.m_holding.isGMode = false;
 			}
@@ -490,10 +490,10 @@ public class PlayerDeath : MonoBehaviour
 		{
 			InventoryUI.SetState(state: false);
 			// Drops the first weapon when a teammate could revive, or always offline.
-			if ((bool)m_netPlayer && m_netPlayer.GetVeryAliveTeamMateCount() > 0 || !Landfall.Network.PhotonServerConnector.IsNetworkMatch)
+			if (m_netPlayer && m_netPlayer.GetVeryAliveTeamMateCount() > 0 || !Landfall.Network.PhotonServerConnector.IsNetworkMatch)
 			{
 				Pickup equipmentInSlot = player.m_inventory.GetEquipmentInSlot(Pickup.EquipSlots.WeaponSlot01);
-				if ((bool)equipmentInSlot)
+				if (equipmentInSlot)
 				{
 					player.m_inventory.RemoveAllAttatchmentsFromSlot(Pickup.EquipSlots.WeaponSlot01);
 					player.m_interactionHandler.Drop(equipmentInSlot.m_itemIndex, 1, dropEquipment: true, Pickup.EquipSlots.WeaponSlot01, dropSkin: false, takeAllFromStack: false);
@@ -503,7 +503,7 @@ public class PlayerDeath : MonoBehaviour
 		}
 		isDown = true;
 		ragdoll.Fall(2f);
-		if (Landfall.Network.PhotonServerConnector.IsNetworkMatch && (bool)m_netPlayer && m_netPlayer.GetVeryAliveTeamMateCount() > 0 && Landfall.Network.PhotonServerConnector.IsNetworkMatch)
+		if (Landfall.Network.PhotonServerConnector.IsNetworkMatch && m_netPlayer && m_netPlayer.GetVeryAliveTeamMateCount() > 0 && Landfall.Network.PhotonServerConnector.IsNetworkMatch)
 		{
 			// A downed player with living teammates gets 300 health, so downed bleed-out lasts far
 			// longer than normal health.
@@ -530,11 +530,11 @@ public class PlayerDeath : MonoBehaviour
 		if (hasControll.hasControl || hasControll.hasVisualControl)
 		{
 			damageEffects.TakeDamage(vector, false);
-			if ((bool)SFX)
+			if (SFX)
 			{
 				SFX.TakeDamage();
 			}
-			if (isDown && (bool)m_downedEffect)
+			if (isDown && m_downedEffect)
 			{
 				m_downedEffect.Pulse();
 			}
@@ -546,10 +546,10 @@ public class PlayerDeath : MonoBehaviour
 		eyes.Blink();
 		if (TakeDamageAction != null)
 		{
-			TakeDamageAction(vector, Vector3.zero, arg3: false, null);
+			TakeDamageAction(vector, Vector3.zero, false, null);
 		}
 		MovementHandler component = GetComponent<MovementHandler>();
-		if (!(component == null))
+		if (component != null)
 		{
 			component.TakeMovementDamage(vector.magnitude);
 		}
@@ -568,10 +568,9 @@ public class PlayerDeath : MonoBehaviour
 
 	public void SyncNetworkHealth(float newHealth)
 	{
-		Landfall.Network.NetworkPlayer networkPlayer = m_netPlayer;
-		if (!(networkPlayer == null))
+		if (m_netPlayer != null)
 		{
-			networkPlayer.RequestNewHealthState(newHealth);
+			m_netPlayer.RequestNewHealthState(newHealth);
 		}
 	}
 

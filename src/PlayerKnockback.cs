@@ -27,7 +27,7 @@ public class PlayerKnockback : MonoBehaviour
 		{
 			for (int i = 0; i < m_rigidbodies.Count; i++)
 			{
-				if ((bool)m_rigidbodies[i])
+				if (m_rigidbodies[i])
 				{
 					// The same acceleration goes to every body part so the whole ragdoll moves
 					// together and mass plays no part.
@@ -44,7 +44,7 @@ public class PlayerKnockback : MonoBehaviour
 		m_rigidbodies = allRigs.AllRigs;
 		for (int i = 0; i < m_rigidbodies.Count; i++)
 		{
-			if ((bool)m_rigidbodies[i])
+			if (m_rigidbodies[i])
 			{
 				m_rigidbodies[i].AddForce(force * 20f, ForceMode.Acceleration);
 			}

@@ -13,7 +13,7 @@ public class PointsIntoRoad : MonoBehaviour
 
 	private void Start()
 	{
-		for (int i = 0; i < base.transform.childCount; i++)
+		for (int i = 0; i < transform.childCount; i++)
 		{
 			ERModularRoad eRModularRoad = modularRoad[i];
 			for (int num = eRModularRoad.road.GetMarkerCount() - 1; num >= 0; num--)
@@ -25,22 +25,22 @@ public class PointsIntoRoad : MonoBehaviour
 					eRModularRoad.road.DeleteMarker(num);
 				}
 			}
-			for (int j = 0; j < base.transform.GetChild(i).childCount; j++)
+			for (int j = 0; j < transform.GetChild(i).childCount; j++)
 			{
 				if (j == 0 || j == 1)
 				{
-					eRModularRoad.road.SetMarkerPosition(j, base.transform.GetChild(i).GetChild(j).transform.position);
+					eRModularRoad.road.SetMarkerPosition(j, transform.GetChild(i).GetChild(j).transform.position);
 				}
 				else
 				{
-					eRModularRoad.road.AddMarker(base.transform.GetChild(i).GetChild(j).transform.position);
+					eRModularRoad.road.AddMarker(transform.GetChild(i).GetChild(j).transform.position);
 				}
 			}
 			// A second pass sets every marker again so that added markers end exactly on their
 			// points.
-			for (int k = 0; k < base.transform.GetChild(i).childCount; k++)
+			for (int k = 0; k < transform.GetChild(i).childCount; k++)
 			{
-				eRModularRoad.road.SetMarkerPosition(k, base.transform.GetChild(i).GetChild(k).transform.position);
+				eRModularRoad.road.SetMarkerPosition(k, transform.GetChild(i).GetChild(k).transform.position);
 			}
 		}
 	}

@@ -19,7 +19,7 @@ public class WeaponHandler : MonoBehaviour
 			for (Pickup.EquipSlots slot = Pickup.EquipSlots.WeaponSlot01; slot <= Pickup.EquipSlots.WeaponSlot03; slot++)
 			{
 				GameObject weapon = GetComponent<Inventory>().GetEquipmentPickup(slot);
-				if ((bool)weapon)
+				if (weapon)
 				{
 					weapon.SetActive(slot == value);
 				}
