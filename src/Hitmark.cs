@@ -118,8 +118,8 @@ public class Hitmark : MonoBehaviour
                 life = -0.1f;
 
                 TextMeshProUGUI text = t.transform.GetChild(0).GetComponent<TextMeshProUGUI>();
-                float num = dmg * PlayerDeath.globalDmgMultiplier;
-                text.text = "DMG: " + num.ToString("F0") + "\nDPS: " + dps.ToString("F0");
+                float damage = dmg * PlayerDeath.globalDmgMultiplier;
+                text.text = "DMG: " + damage.ToString("F0") + "\nDPS: " + dps.ToString("F0");
             }
 
             // When both options are on, the target HP text replaces the DMG/DPS text.
@@ -129,8 +129,8 @@ public class Hitmark : MonoBehaviour
                 if (p)
                 {
                     TextMeshProUGUI text = t.transform.GetChild(0).GetComponent<TextMeshProUGUI>();
-                    float num = p.health * p.GetComponent<Player>().stats.Health();
-                    text.text = num.ToString("F0") + "%";
+                    float targetHP = p.health * p.GetComponent<Player>().stats.Health();
+                    text.text = targetHP.ToString("F0") + "%";
                     life = -0.1f;
                 }
             }

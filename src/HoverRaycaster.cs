@@ -74,9 +74,9 @@ public class HoverRaycaster : MonoBehaviour
 
             Vector3 normal = car.mainRig.transform.up;
             // Blends the body's up with world up. On level ground this gives (0, 1.4, 0).
-            Vector3 forward = (car.mainRig.transform.up + Vector3.up) * 0.7f;
+            Vector3 pushDirection = (car.mainRig.transform.up + Vector3.up) * 0.7f;
 
-            car.mainRig.AddForceAtPosition(forward * hoverForce * hoverCurve.Evaluate(h.distance * useLean), transform.position + transform.up * offsetY, ForceMode.Acceleration);
+            car.mainRig.AddForceAtPosition(pushDirection * hoverForce * hoverCurve.Evaluate(h.distance * useLean), transform.position + transform.up * offsetY, ForceMode.Acceleration);
 
 
             // Only velocity along the body's up is damped, by hoverDrag × dt × curve each step;

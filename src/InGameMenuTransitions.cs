@@ -12,18 +12,18 @@ public class InGameMenuTransitions : MonoBehaviour
     /// <summary>
     /// Set by SetEscape so UI callers get the same handling as the Escape key on the next frame.
     /// </summary>
-    bool randomEsc;
+    bool escapeRequested;
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape) || randomEsc)
+        if (Input.GetKeyDown(KeyCode.Escape) || escapeRequested)
         {
             // While the minimap is open the request is not cleared, so it fires once the minimap
             // closes.
             if (Landfall.Network.MapHandler.isMiniMap)
                 return;
 
-            randomEsc = false;
+            escapeRequested = false;
             // Main and Options both go to Escape, and Escape returns to Main. Any other state only
             // clears the flag.
             if (MenuState.CurrentMenuState == MenuState.TABGMenuState.Main)
@@ -47,6 +47,6 @@ public class InGameMenuTransitions : MonoBehaviour
 
     public void SetEscape()
     {
-        randomEsc = true;
+        escapeRequested = true;
     }
 }

@@ -97,12 +97,12 @@ public class PlayerDeath : MonoBehaviour
 	private void InitReferences()
 	{
 		m_IsNetworkMatch = Landfall.Network.PhotonServerConnector.IsNetworkMatch;
-		Player2dSFX componentInChildren = GetComponentInChildren<Player2dSFX>();
-		if (componentInChildren)
+		Player2dSFX sfx = GetComponentInChildren<Player2dSFX>();
+		if (sfx)
 		{
 			// Life steal hooks into this player's own hitmarks, so it heals from damage the player
 			// deals.
-			componentInChildren.hitmarkAction += DoDamage;
+			sfx.hitmarkAction += DoDamage;
 		}
 		sitting = GetComponent<Sitting>();
 		damageEffects = GetComponent<DamageEffects>();
@@ -122,10 +122,10 @@ public class PlayerDeath : MonoBehaviour
 		m_netPlayer = GetComponent<Landfall.Network.NetworkPlayer>();
 		if (InventoryUI.instance != null)
 		{
-			Downedtexttag componentInChildren = InventoryUI.instance.GetComponentInChildren<Downedtexttag>();
-			if (componentInChildren != null)
+			Downedtexttag downedText = InventoryUI.instance.GetComponentInChildren<Downedtexttag>();
+			if (downedText != null)
 			{
-				m_downedEffect = componentInChildren.GetComponent<SendImpulse>();
+				m_downedEffect = downedText.GetComponent<SendImpulse>();
 			}
 		}
 	}
@@ -316,10 +316,10 @@ public class PlayerDeath : MonoBehaviour
 		}
 		if (giveDMGFeedback)
 		{
-			MovementHandler component = GetComponent<MovementHandler>();
-			if (component != null)
+			MovementHandler movement = GetComponent<MovementHandler>();
+			if (movement != null)
 			{
-				component.TakeMovementDamage(damage.magnitude);
+				movement.TakeMovementDamage(damage.magnitude);
 			}
 		}
 		// Both branches subtract the same amount; shouldDamageTimer currently changes nothing.
@@ -360,8 +360,8 @@ public class PlayerDeath : MonoBehaviour
 				wrapper = new ForceWrapper(hitDir, hit, playerTag);
 			}
 			// 255 marks damage with no network owner.
-			byte b = ((netOwner == null) ? byte.MaxValue : netOwner.OwnerID);
-			m_OnDamageEvent(damage, wrapper, b, dontReturnToSender);
+			byte ownerID = ((netOwner == null) ? byte.MaxValue : netOwner.OwnerID);
+			m_OnDamageEvent(damage, wrapper, ownerID, dontReturnToSender);
 		}
 	}
 
@@ -384,15 +384,15 @@ public class PlayerDeath : MonoBehaviour
 		if (dead != setDead)
 		{
 			player.m_weaponHandler.CurrentWeapon = player.m_weaponHandler.CurrentWeapon;
-			Pickup equipmentInSlot = player.m_inventory.GetEquipmentInSlot(Pickup.EquipSlots.ArmorSlot);
-			if (equipmentInSlot)
+			Pickup armor = player.m_inventory.GetEquipmentInSlot(Pickup.EquipSlots.ArmorSlot);
+			if (armor)
 			{
-				player.m_characterGearHandler.AttachGear(equipmentInSlot.GetComponent<GearPickup>().gear);
+				player.m_characterGearHandler.AttachGear(armor.GetComponent<GearPickup>().gear);
 			}
-			Pickup equipmentInSlot2 = player.m_inventory.GetEquipmentInSlot(Pickup.EquipSlots.HeadSlot);
-			if (equipmentInSlot2)
+			Pickup helmet = player.m_inventory.GetEquipmentInSlot(Pickup.EquipSlots.HeadSlot);
+			if (helmet)
 			{
-				player.m_characterGearHandler.AttachGear(equipmentInSlot2.GetComponent<GearPickup>().gear);
+				player.m_characterGearHandler.AttachGear(helmet.GetComponent<GearPickup>().gear);
 			}
 		}
 		health = setHealth;
@@ -492,11 +492,11 @@ public class PlayerDeath : MonoBehaviour
 			// Drops the first weapon when a teammate could revive, or always offline.
 			if (m_netPlayer && m_netPlayer.GetVeryAliveTeamMateCount() > 0 || !Landfall.Network.PhotonServerConnector.IsNetworkMatch)
 			{
-				Pickup equipmentInSlot = player.m_inventory.GetEquipmentInSlot(Pickup.EquipSlots.WeaponSlot01);
-				if (equipmentInSlot)
+				Pickup weapon = player.m_inventory.GetEquipmentInSlot(Pickup.EquipSlots.WeaponSlot01);
+				if (weapon)
 				{
 					player.m_inventory.RemoveAllAttatchmentsFromSlot(Pickup.EquipSlots.WeaponSlot01);
-					player.m_interactionHandler.Drop(equipmentInSlot.m_itemIndex, 1, dropEquipment: true, Pickup.EquipSlots.WeaponSlot01, dropSkin: false, takeAllFromStack: false);
+					player.m_interactionHandler.Drop(weapon.m_itemIndex, 1, dropEquipment: true, Pickup.EquipSlots.WeaponSlot01, dropSkin: false, takeAllFromStack: false);
 				}
 				player.m_weaponHandler.CurrentWeapon = Pickup.EquipSlots.WeaponSlot01;
 			}
@@ -526,10 +526,10 @@ public class PlayerDeath : MonoBehaviour
 	/// </summary>
 	public void DamagePlayer(float dmg, Vector3 dir)
 	{
-		Vector3 vector = dir.normalized * dmg;
+		Vector3 damage = dir.normalized * dmg;
 		if (hasControll.hasControl || hasControll.hasVisualControl)
 		{
-			damageEffects.TakeDamage(vector, false);
+			damageEffects.TakeDamage(damage, false);
 			if (SFX)
 			{
 				SFX.TakeDamage();
@@ -539,19 +539,19 @@ public class PlayerDeath : MonoBehaviour
 				m_downedEffect.Pulse();
 			}
 		}
-		if (vector.magnitude > 80f)
+		if (damage.magnitude > 80f)
 		{
 			ragdoll.Fall(0.5f);
 		}
 		eyes.Blink();
 		if (TakeDamageAction != null)
 		{
-			TakeDamageAction(vector, Vector3.zero, false, null);
+			TakeDamageAction(damage, Vector3.zero, false, null);
 		}
-		MovementHandler component = GetComponent<MovementHandler>();
-		if (component != null)
+		MovementHandler movement = GetComponent<MovementHandler>();
+		if (movement != null)
 		{
-			component.TakeMovementDamage(vector.magnitude);
+			movement.TakeMovementDamage(damage.magnitude);
 		}
 	}
 

@@ -52,36 +52,36 @@ public class PlayerSounds : MonoBehaviour
 
 	public void Footstep(int hitMaterialID, Vector3 playPosition)
 	{
-		float num = 1f;
+		float volume = 1f;
 		// Walking steps play at a tenth of the sprinting volume.
 		if (!input.isSpringting)
 		{
-			num = 0.1f;
+			volume = 0.1f;
 		}
 		// Material ids 0 to 6 map to ground types; any other id plays no sound.
 		switch (hitMaterialID)
 		{
 		case 0:
-			RuntimeManager.PlayOneShot(stepGround, playPosition, num);
+			RuntimeManager.PlayOneShot(stepGround, playPosition, volume);
 			break;
 		case 1:
-			RuntimeManager.PlayOneShot(stepStone, playPosition, num);
+			RuntimeManager.PlayOneShot(stepStone, playPosition, volume);
 			break;
 		case 2:
-			RuntimeManager.PlayOneShot(stepWood, playPosition, num);
+			RuntimeManager.PlayOneShot(stepWood, playPosition, volume);
 			break;
 		case 3:
 			// Metal steps play at half volume in either gait.
-			RuntimeManager.PlayOneShot(stepMetal, playPosition, num * 0.5f);
+			RuntimeManager.PlayOneShot(stepMetal, playPosition, volume * 0.5f);
 			break;
 		case 4:
-			RuntimeManager.PlayOneShot(stepMeat, playPosition, num);
+			RuntimeManager.PlayOneShot(stepMeat, playPosition, volume);
 			break;
 		case 5:
-			RuntimeManager.PlayOneShot(stepWater, playPosition, num);
+			RuntimeManager.PlayOneShot(stepWater, playPosition, volume);
 			break;
 		case 6:
-			RuntimeManager.PlayOneShot(stepAsphalt, playPosition, num);
+			RuntimeManager.PlayOneShot(stepAsphalt, playPosition, volume);
 			break;
 		}
 	}

@@ -16,13 +16,13 @@ public class PointsIntoRoad : MonoBehaviour
 		for (int i = 0; i < transform.childCount; i++)
 		{
 			ERModularRoad eRModularRoad = modularRoad[i];
-			for (int num = eRModularRoad.road.GetMarkerCount() - 1; num >= 0; num--)
+			for (int marker = eRModularRoad.road.GetMarkerCount() - 1; marker >= 0; marker--)
 			{
 				// Keeps the first two markers, which a road needs at minimum, and deletes the rest
 				// so the points rebuild it.
-				if (num > 1)
+				if (marker > 1)
 				{
-					eRModularRoad.road.DeleteMarker(num);
+					eRModularRoad.road.DeleteMarker(marker);
 				}
 			}
 			for (int j = 0; j < transform.GetChild(i).childCount; j++)
