@@ -1,5 +1,5 @@
 // The start: builds the level, runs it on the engine stand-in's loop, delivers what the engine and
-// the rest of the game would (keys, pointer, a collision, hits), and prints what each job did.
+// the rest of the game would (keys, pointer, a collision, hits), and prints what each script did.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -12,36 +12,36 @@ Player player = level.player;
 PlayerDeath death = player.GetComponent<PlayerDeath>();
 Rigidbody hip = player.GetComponentInChildren<Hip>().GetComponent<Rigidbody>();
 RenderTexture rt = (RenderTexture)level.characterView.texture;
-Report(7, $"inventory character view: {rt.width}x{rt.height} texture, filmed by the UI camera: {player.GetComponentInChildren<UICharacterCamera>().GetComponent<Camera>().targetTexture == rt}");
+Console.WriteLine($"inventory character view: {rt.width}x{rt.height} texture, filmed by the UI camera: {player.GetComponentInChildren<UICharacterCamera>().GetComponent<Camera>().targetTexture == rt}");
 
 Wheel wheel = level.wheels[0].GetComponent<Wheel>();
-Report(8, $"hover wheels: car velocity {level.car.mainRig.velocity}, wheel sinceGrounded {wheel.sinceGrounded}, groundAmount {wheel.groundAmount:F2}");
+Console.WriteLine($"hover wheels: car velocity {level.car.mainRig.velocity}, wheel sinceGrounded {wheel.sinceGrounded}, groundAmount {wheel.groundAmount:F2}");
 Engine.Run(0.5f);
 level.jetPack.Use(hip, Vector3.forward);
 Engine.Step();
-Report(9, $"jetpack: hip velocity {hip.velocity}, sinceGrounded {player.standingData.sinceGrounded:F2}");
-Report(10, $"skydive launch: skydiver velocity {level.skydiver.velocity}, position {level.skydiver.transform.position}");
+Console.WriteLine($"jetpack: hip velocity {hip.velocity}, sinceGrounded {player.standingData.sinceGrounded:F2}");
+Console.WriteLine($"skydive launch: skydiver velocity {level.skydiver.velocity}, position {level.skydiver.transform.position}");
 level.jumpPad.gameObject.SendMessage("OnCollisionEnter", new Collision { transform = hip.transform });
 Engine.Step();
-Report(11, $"jump pad: hip velocity {hip.velocity}, view shaken {player.GetComponentInChildren<WobbleShake>().offset}");
+Console.WriteLine($"jump pad: hip velocity {hip.velocity}, view shaken {player.GetComponentInChildren<WobbleShake>().offset}");
 Engine.Run(1);
-Report(12, $"knockback: hip velocity {hip.velocity} after the force over time");
-Report(13, $"ignore local axis: turret angles {level.turret.transform.localEulerAngles}");
+Console.WriteLine($"knockback: hip velocity {hip.velocity} after the force over time");
+Console.WriteLine($"ignore local axis: turret angles {level.turret.transform.localEulerAngles}");
 
 Input.SetKey(KeyCode.Escape, true);
 Engine.Step();
 Input.SetKey(KeyCode.Escape, false);
-Report(14, $"in-game menu: Escape pressed, menu {MenuState.CurrentMenuState}");
+Console.WriteLine($"in-game menu: Escape pressed, menu {MenuState.CurrentMenuState}");
 level.menu.SetEscape();
 Engine.Step();
-Report(14, $"in-game menu: SetEscape, menu {MenuState.CurrentMenuState}");
+Console.WriteLine($"in-game menu: SetEscape, menu {MenuState.CurrentMenuState}");
 Input.SetKey(KeyCode.Space, true);
 Engine.Run(0.1f);
 Input.SetKey(KeyCode.Space, false);
-Report(15, $"key event: fired {level.keyEvents} time(s) while Space was held");
+Console.WriteLine($"key event: fired {level.keyEvents} time(s) while Space was held");
 level.door.Interact();
 level.door.Interact();
-Report(16, $"interactable: prompt \"{level.door.PromptText}\", fired {level.doorEvents} time(s) for two uses");
+Console.WriteLine($"interactable: prompt \"{level.door.PromptText}\", fired {level.doorEvents} time(s) for two uses");
 GameObject button = level.button.gameObject;
 button.GetComponent<IPointerEnterHandler>().OnPointerEnter(new PointerEventData());
 Engine.Run(1);
@@ -51,53 +51,51 @@ Engine.Step();
 float clicked = button.transform.localScale.x;
 button.GetComponent<IPointerExitHandler>().OnPointerExit(new PointerEventData());
 Engine.Run(1);
-Report(17, $"wobble button: hovered {hovered:F3}, clicked {clicked:F3}, left {button.transform.localScale.x:F3}");
+Console.WriteLine($"wobble button: hovered {hovered:F3}, clicked {clicked:F3}, left {button.transform.localScale.x:F3}");
 
 foreach (MethodInfo play in typeof(InterfaceSoundHandler).GetMethods().Where(m => m.Name.StartsWith("Play")))
 	play.Invoke(level.interfaceSounds, null);
-Report(18, $"interface sounds: {RuntimeManager.played.Count(p => p.path.StartsWith("event:/UI"))} played");
+Console.WriteLine($"interface sounds: {RuntimeManager.played.Count(p => p.path.StartsWith("event:/UI"))} played");
 PlayerSounds sounds = player.GetComponent<PlayerSounds>();
 sounds.Jump();
 sounds.Land();
 for (int id = 0; id < 8; id++)
 	sounds.Footstep(id, player.transform.position);
-Report(19, $"player sounds: {RuntimeManager.played.Count(p => p.path.StartsWith("event:/Player/step"))} of 8 footsteps played");
+Console.WriteLine($"player sounds: {RuntimeManager.played.Count(p => p.path.StartsWith("event:/Player/step"))} of 8 footsteps played");
 foreach (var road in level.roads)
-	Report(20, $"roads from points: {road.gameObject.name} markers {string.Join(" ", road.road.markers)}");
+	Console.WriteLine($"roads from points: {road.gameObject.name} markers {string.Join(" ", road.road.markers)}");
 
 Player2dSFX sfx = player.GetComponentInChildren<Player2dSFX>();
 Damagable target = level.teammate.GetComponentInChildren<Damagable>();
 sfx.hitmarkAction(player.transform.position + Vector3.forward * 10, 40, 1, target, 0);
 Engine.Step();
 var marker = player.GetComponentInChildren<Hitmark>().markObject[1].trans;
-Report(6, $"hit marker: shown {marker.gameObject.activeSelf}, scale {marker.localScale.x:F2}, at {marker.position}, text \"{marker.GetComponentInChildren<TMPro.TextMeshProUGUI>().text.Replace("\n", " ")}\", stats DPS {player.stats.dps}");
+Console.WriteLine($"hit marker: shown {marker.gameObject.activeSelf}, scale {marker.localScale.x:F2}, at {marker.position}, text \"{marker.GetComponentInChildren<TMPro.TextMeshProUGUI>().text.Replace("\n", " ")}\", stats DPS {player.stats.dps}");
 
 death.TakeDamage(Vector3.forward * 100, Vector3.zero);
-Report(1, $"damage: a hit of 100 leaves {death.health}, screen effect {player.GetComponent<DamageEffects>().strength:F2}, eyes shut {player.GetComponentInChildren<Eyes>().closedTime > 0}");
+Console.WriteLine($"damage: a hit of 100 leaves {death.health}, screen effect {player.GetComponent<DamageEffects>().strength:F2}, eyes shut {player.GetComponentInChildren<Eyes>().closedTime > 0}");
 death.Heal(20);
-Report(2, $"healing: Heal(20) gives {death.health}, healing particles {death.healingPart.particleCount}, missing HP {death.MissingHP()}");
+Console.WriteLine($"healing: Heal(20) gives {death.health}, healing particles {death.healingPart.particleCount}, missing HP {death.MissingHP()}");
 death.DamagePlayer(90, -Vector3.forward);
-Report(4, $"damage feedback: health still {death.health}, ragdoll falls for {player.GetComponent<RagdollHandler>().timeToFall:F2} s");
+Console.WriteLine($"damage feedback: health still {death.health}, ragdoll falls for {player.GetComponent<RagdollHandler>().timeToFall:F2} s");
 death.TakeDamage(Vector3.forward * 200, Vector3.zero);
-Report(1, $"down: health {death.health}, down {death.isDown}, inventory open {InventoryUI.instance.isOpen}, rifle dropped {!player.m_inventory.GetEquipmentInSlot(Pickup.EquipSlots.WeaponSlot01)}");
+Console.WriteLine($"down: health {death.health}, down {death.isDown}, inventory open {InventoryUI.instance.isOpen}, rifle dropped {!player.m_inventory.GetEquipmentInSlot(Pickup.EquipSlots.WeaponSlot01)}");
 death.Ressurect();
-Report(3, $"revive: down {death.isDown}, health {death.health}");
+Console.WriteLine($"revive: down {death.isDown}, health {death.health}");
 Engine.Run(1.2f);
 death.TakeDamage(Vector3.forward * 200, Vector3.zero);
 Engine.Step();
-Report(1, $"death: dead {death.dead}, pistol destroyed {!player.m_inventory.GetEquipmentPickup(Pickup.EquipSlots.WeaponSlot02)}, armour worn {player.m_characterGearHandler.worn[0] != null}, lockout shown {InventoryUI.instance.GetComponentInChildren<UILockedOutScreen>() != null}");
+Console.WriteLine($"death: dead {death.dead}, pistol destroyed {!player.m_inventory.GetEquipmentPickup(Pickup.EquipSlots.WeaponSlot02)}, armour worn {player.m_characterGearHandler.worn[0] != null}, lockout shown {InventoryUI.instance.GetComponentInChildren<UILockedOutScreen>() != null}");
 Engine.Run(10);
-Report(1, $"death: body removed after 10 s {!player}");
+Console.WriteLine($"death: body removed after 10 s {!player}");
 
 level = Level.Build(networkMatch: true);
 death = level.player.GetComponent<PlayerDeath>();
 death.TakeDamage(Vector3.forward * 100, Vector3.zero);
-Report(5, $"network: an ordinary hit on the local player leaves {death.health}");
+Console.WriteLine($"network: an ordinary hit on the local player leaves {death.health}");
 death.TakeDamage(Vector3.forward * 100, Vector3.zero, downDamage: true);
 death.Heal(10);
-Report(5, $"network: after down damage and Heal(10) through the match server, health {death.health}");
+Console.WriteLine($"network: after down damage and Heal(10) through the match server, health {death.health}");
 death.SetAliveState(false, true, 0);
 death.GetDowned();
-Report(5, $"network: downed with a very alive teammate, health {death.health}");
-
-static void Report(int job, string text) => Console.WriteLine($"job {job,2}: {text}");
+Console.WriteLine($"network: downed with a very alive teammate, health {death.health}");
